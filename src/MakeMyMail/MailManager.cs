@@ -607,6 +607,8 @@ namespace MakeMyMail
                 // The cache entry is moved before the server rename. Offline, nothing happens.
                 mails[newFolderName] = mails[oldFolderName];
                 mails.Remove(oldFolderName);
+                nextUID[newFolderName] = nextUID[oldFolderName];
+                nextUID.Remove(oldFolderName);
                 imapClient.RenameFolder(oldFolderName, newFolderName);
             }
         }
@@ -667,12 +669,13 @@ namespace MakeMyMail
             catch (System.Net.Sockets.SocketException e)
             {
                 // A socket failure returns null, so getNewMails skips fetching. Other failures
-                // still return the client, which may not be connected.
+                // show the error and return null as well.
                 return null;
             }
             catch (Exception e)
             {
                 System.Windows.Forms.MessageBox.Show("Error:" + e.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+                return null;
             }
             return client;
         }

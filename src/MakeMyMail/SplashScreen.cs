@@ -35,8 +35,9 @@ namespace MakeMyMail
                 return;
             try
             {
-                // The form belongs to the splash thread, so Hide is marshalled there with Invoke.
-                splashScreenForm.Invoke(new MethodInvoker(splashScreenForm.Hide));
+                // The form belongs to the splash thread, so Close is marshalled there with Invoke. It
+                // ends ShowDialog there, which keeps the other forms disabled while it runs.
+                splashScreenForm.Invoke(new MethodInvoker(splashScreenForm.Close));
             }
             catch (Exception ee)
             {

@@ -458,8 +458,9 @@ namespace imap_client_app
                                 nodeCollection = TN.Nodes;
                             }
                         }
-                        //folder is in root catalog, no subfolders
-                        else
+                        //folder is in root catalog, no subfolders; its node may stand
+                        //already as the parent of a subfolder listed before it
+                        else if (FindNode(root.Nodes, folder) == null)
                         {
                             TreeNode TN = new TreeNode(folder);
                             TN.Tag = folder;
