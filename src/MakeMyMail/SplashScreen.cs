@@ -11,8 +11,8 @@ namespace MakeMyMail
         
         public void ShowSplashScreen()
         {
-            // The form runs its own message loop on this thread, so ShowDialog does not block the
-            // caller.
+            // The form runs its own message loop on this thread, so Application.Run does not block
+            // the caller.
             splashScreenThread = new Thread(new ThreadStart(this.start));
             splashScreenThread.Start();
         }
@@ -36,7 +36,7 @@ namespace MakeMyMail
             try
             {
                 // The form belongs to the splash thread, so Close is marshalled there with Invoke. It
-                // ends ShowDialog there, which keeps the other forms disabled while it runs.
+                // ends the form's message loop there.
                 splashScreenForm.Invoke(new MethodInvoker(splashScreenForm.Close));
             }
             catch (Exception ee)
@@ -59,8 +59,10 @@ namespace MakeMyMail
         {
 
             splashScreenForm = new SplashScreen_dlg(this);
-            splashScreenForm.ShowDialog();
-            // This runs only after ShowDialog has returned on this thread.
+            // A message loop of its own, not ShowDialog: under Mono a modal dialog disables the
+            // forms of the other threads too.
+            Application.Run(splashScreenForm);
+            // This runs only after Application.Run has returned on this thread.
             RunAt(3.00);
         }
 
