@@ -118,6 +118,8 @@ namespace MakeMyMail
 
         private void m_pOk_Click(object sender, EventArgs e)
         {
+            if (m_pFolder.SelectedItem == null)
+                return;
             mailMan.RuleManager.addRule(m_pSender.Text, m_pFolder.Text, m_pSender.Text, true, "", "", "");
             mailMan.runRules();
             DialogResult = DialogResult.OK;

@@ -200,10 +200,14 @@ namespace MakeMyMail
         {
             InitializeComponent();
             this.mailMan = mailMan;
+            foreach (String folder in mailMan.Folders)
+            {
+                m_pFolder.Items.Add(folder);
+            }
         }
 
         /// <summary>
-        /// Loads the rules into the list and the cached folders into the folder box.
+        /// Loads the rules into the list.
         /// </summary>
         public void fill()
         {
@@ -219,15 +223,13 @@ namespace MakeMyMail
                 item.Tag = rule.uid;
                 m_pRules.Items.Add(item);
             }
-            m_pFolder.Items.Clear();
-            foreach (String folder in mailMan.Folders)
-            {
-                m_pFolder.Items.Add(folder);
-            }
         }
 
         private void m_pAdd_Click(object sender, EventArgs e)
         {
+            // A rule needs a destination folder chosen among the cached folders.
+            if (m_pFolder.SelectedItem == null)
+                return;
             mailMan.RuleManager.addRule(m_pSender.Text, m_pFolder.Text, m_pName.Text, m_pActive.Checked, "", "", "");
             mailMan.RuleManager.saveRules();
             fill();

@@ -14,10 +14,11 @@ namespace MakeMyMail.Tests
         {
             using (WorkFolder work = new WorkFolder())
             {
-                RuleConfigurator_dlg dialog = new RuleConfigurator_dlg(work.Manager());
+                RuleConfigurator_dlg dialog = new RuleConfigurator_dlg(work.Fetched());
                 dialog.fill();
                 dialog.Show();
                 ListView rules = (ListView)dialog.Controls["m_pRules"];
+                ((ComboBox)dialog.Controls["m_pFolder"]).SelectedItem = "INBOX";
                 foreach (string sender in new[] { "bob@example.com", "carol@example.com" })
                 {
                     dialog.Controls["m_pName"].Text = sender;
@@ -35,6 +36,7 @@ namespace MakeMyMail.Tests
                 Rule carol = next.getRule(0);
                 Assert.Same(carol, next.getRule(carol.uid));
                 Assert.True(carol.active);
+                Assert.Equal("INBOX", carol.destfolder);
             }
         }
 
