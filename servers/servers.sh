@@ -6,7 +6,7 @@ set -e
 DIR=${MAKEMYMAIL_SERVERS:-/tmp/makemymail-servers}
 here=$(cd "$(dirname "$0")" && pwd)
 stop() {
-    [ -f "$DIR/dovecot.conf" ] && dovecot -c "$DIR/dovecot.conf" stop 2>/dev/null || true
+    [ -f "$DIR/dovecot.conf" ] && /usr/sbin/dovecot -c "$DIR/dovecot.conf" stop 2>/dev/null || true
     [ -f "$DIR/smtp.pid" ] && kill "$(cat "$DIR/smtp.pid")" 2>/dev/null || true
     rm -f "$DIR/smtp.pid"
 }
@@ -16,7 +16,7 @@ start)
     mkdir -p "$DIR/run" "$DIR/state" "$DIR/home"
     chown mail:mail "$DIR/home"
     sed "s|@DIR@|$DIR|g" "$here/dovecot.conf" > "$DIR/dovecot.conf"
-    dovecot -c "$DIR/dovecot.conf"
+    /usr/sbin/dovecot -c "$DIR/dovecot.conf"
     /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:10025 -c aiosmtpd.handlers.Mailbox "$DIR/sent" &
     echo $! > "$DIR/smtp.pid"
     for i in $(seq 50); do
