@@ -6,7 +6,7 @@ cd "$(dirname "$0")/.."
 dotnet build tests/MakeMyMail.Tests -c Release || exit 1
 bash servers/servers.sh start || exit 1
 out=$(mktemp)
-MONO_IOMAP=all xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
+MONO_IOMAP=all MONO_WINFORMS_XIM_STYLE=disabled xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
     tests/MakeMyMail.Tests/bin/Release/net48/MakeMyMail.Tests.dll -parallel none | tee "$out"
 rc=${PIPESTATUS[0]}
 bash servers/servers.sh stop
