@@ -11,10 +11,11 @@ namespace MakeMyMail
         
         public void ShowSplashScreen()
         {
-            // The form runs its own message loop on this thread, so Application.Run does not block
-            // the caller.
-            splashScreenThread = new Thread(new ThreadStart(this.start));
-            splashScreenThread.Start();
+            // The form is shown on the caller's thread, without a loop of its own, so this does not
+            // block the caller. Under Mono forms on a second thread race the main window's
+            // message loop and crash the program.
+            splashScreenThread = Thread.CurrentThread;
+            start();
         }
 
 
@@ -35,8 +36,8 @@ namespace MakeMyMail
                 return;
             try
             {
-                // The form belongs to the splash thread, so Close is marshalled there with Invoke. It
-                // ends the form's message loop there.
+                // The timers call this on pool threads, so Close is marshalled to the form's thread
+                // with Invoke.
                 splashScreenForm.Invoke(new MethodInvoker(splashScreenForm.Close));
             }
             catch (Exception ee)
@@ -59,11 +60,7 @@ namespace MakeMyMail
         {
 
             splashScreenForm = new SplashScreen_dlg(this);
-            // A message loop of its own, not ShowDialog: under Mono a modal dialog disables the
-            // forms of the other threads too.
-            Application.Run(splashScreenForm);
-            // This runs only after Application.Run has returned on this thread.
-            RunAt(3.00);
+            splashScreenForm.Show();
         }
 
 
