@@ -315,7 +315,7 @@ namespace imap_client_app
             {
                 this.runRules.Enabled = false;
                 mailMan.runRules();
-                refreshMailListView((string)m_pFolders.SelectedNode.Tag);
+                refreshMailListView(selectedNode);
                 this.runRules.Enabled = true;
             }
 

@@ -67,6 +67,26 @@ namespace MakeMyMail.Tests
         }
 
         [Fact]
+        public void ApplyRulesRightAfterGoMovesTheSendersMails()
+        {
+            using (WorkFolder work = new WorkFolder())
+            {
+                Imap.CreateFolder(work.User, "Work");
+                Imap.Append(work.User, "INBOX", Imap.Message("bob@example.com", "one"), Imap.Message("carol@example.com", "two"));
+                imap_client_app.frm_Main form = work.Window();
+                MailManager manager = (MailManager)WorkFolder.Field(form, "mailMan");
+                Go(work, form, WorkFolder.Port, WorkFolder.Password);
+                manager.RuleManager.addRule("bob@example.com", "INBOX.Work", "bob", true, "", "", "");
+
+                // Go leaves no folder selected in the rebuilt tree.
+                ((Button)WorkFolder.Field(form, "runRules")).PerformClick();
+
+                Assert.Equal(new[] { "one" }, Imap.Subjects(work.User, "INBOX.Work"));
+                Assert.Empty(((ListView)form.Controls["m_pMessagesList"]).Items);
+            }
+        }
+
+        [Fact]
         public void AWrongPasswordShowsTheErrorAndAServerThatIsDownNothing()
         {
             using (WorkFolder work = new WorkFolder())
