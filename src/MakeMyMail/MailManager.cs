@@ -361,11 +361,11 @@ namespace MakeMyMail
                     {
                         imapClient.CreateFolder(pair.Key);
                     }
-                    // Queued UIDs are applied in INBOX, so a move takes a mail out of INBOX into
-                    // pair.Key and a delete acts on INBOX.
-                    imapClient.SelectFolder("INBOX");
+                    // A move takes a mail out of INBOX into pair.Key; a delete acts in pair.Key,
+                    // the folder it was queued under.
                     foreach (KeyValuePair<int, bool> uid in pair.Value)
                     {
+                        imapClient.SelectFolder(uid.Value ? pair.Key : "INBOX");
                         IMAP_SequenceSet seq = new IMAP_SequenceSet();
                         seq.Parse(uid.Key.ToString());
                         // if to delete delete

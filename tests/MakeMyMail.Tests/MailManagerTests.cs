@@ -33,19 +33,24 @@ namespace MakeMyMail.Tests
         {
             using (WorkFolder work = new WorkFolder())
             {
-                Imap.Append(work.User, "INBOX", Imap.Message("bob@example.com", "one"), Imap.Message("bob@example.com", "two"));
+                Imap.CreateFolder(work.User, "Archive");
+                Imap.Append(work.User, "INBOX", Imap.Message("bob@example.com", "note"), Imap.Message("bob@example.com", "second note"));
+                Imap.Append(work.User, "INBOX.Archive", Imap.Message("bob@example.com", "one"), Imap.Message("bob@example.com", "two"));
                 work.Save(work.Fetched());
                 MailManager offline = work.Manager();
-                int uid = offline.Mails["INBOX"].Single(mail => mail.Subject == "one").UID;
+                int uid = offline.Mails["INBOX.Archive"].Single(mail => mail.Subject == "one").UID;
+                Assert.Contains(offline.Mails["INBOX"], mail => mail.UID == uid);
 
-                offline.deleteMail("INBOX", uid);
+                offline.deleteMail("INBOX.Archive", uid);
                 work.Save(offline);
 
-                Assert.Equal(new KeyValuePair<int, bool>(uid, true), offline.loadChanges("changes.dat")["INBOX"].Single());
-                Assert.Equal(new[] { "one", "two" }, Imap.Subjects(work.User, "INBOX"));
+                Assert.Equal(new KeyValuePair<int, bool>(uid, true), offline.loadChanges("changes.dat")["INBOX.Archive"].Single());
+                Assert.Equal(new[] { "one", "two" }, Imap.Subjects(work.User, "INBOX.Archive"));
                 MailManager next = work.Fetched();
-                Assert.Equal(new[] { "two" }, Imap.Subjects(work.User, "INBOX"));
-                Assert.Equal(new[] { "two" }, Subjects(next, "INBOX"));
+                Assert.Equal(new[] { "two" }, Imap.Subjects(work.User, "INBOX.Archive"));
+                Assert.Equal(new[] { "two" }, Subjects(next, "INBOX.Archive"));
+                Assert.Equal(new[] { "note", "second note" }, Imap.Subjects(work.User, "INBOX"));
+                Assert.Equal(new[] { "note", "second note" }, Subjects(next, "INBOX"));
             }
         }
 
