@@ -38,13 +38,13 @@ namespace MakeMyMail
         }
 
         /// <summary>
-        /// Saving depends on when the finalizer runs. Changes are written only when some are
-        /// pending.
+        /// Saving depends on when the finalizer runs. Changes are written when some are pending,
+        /// or over an earlier changes file whose entries have all been applied since.
         /// </summary>
         ~MailManager()
         {
             rulemanager.saveRules();
-            if (changeList.Count > 0)
+            if (changeList.Count > 0 || File.Exists(filenameChanges))
             {
                 storeChanges(filenameChanges, changeList);
             }
@@ -194,6 +194,11 @@ namespace MakeMyMail
 
         public void getNewMails(string server, int port, string username, string password)
         {
+            // The connection of the previous fetch is closed before a new one is opened.
+            if (imapClient != null)
+            {
+                imapClient.Disconnect();
+            }
             imapClient = this.connect(server, port, username, password);
 
             if (imapClient != null)
@@ -236,10 +241,9 @@ namespace MakeMyMail
                     }
                     catch (Exception e)
                     {
-                        // A folder that cannot be selected is dropped from the cache, and the
-                        // remaining folders are not processed in this pass.
-                        mails.Remove(folder);
-                        break;
+                        // A folder that cannot be selected keeps its cached mails and is
+                        // skipped in this pass; the remaining folders are still processed.
+                        continue;
                     }
 
                     int cntRecentMessages = imp.RecentMessagesCount;
@@ -271,8 +275,8 @@ namespace MakeMyMail
                         seq.Parse("1:*");
                         items = client.FetchMessages(seq, fetchFlags, true, false);
                     }
-                    //remove deleted mails
-                    if (changeList.ContainsKey(folder) && changeList[folder].Count > 0)
+                    //remove deleted mails; a folder missing from the cache has none to remove
+                    if (changeList.ContainsKey(folder) && changeList[folder].Count > 0 && mails.ContainsKey(folder))
                     {
                         // The loops run backwards so that RemoveAt does not skip entries. Each
                         // change removes at most one cached mail.
@@ -609,6 +613,18 @@ namespace MakeMyMail
                 mails.Remove(oldFolderName);
                 nextUID[newFolderName] = nextUID[oldFolderName];
                 nextUID.Remove(oldFolderName);
+                // The server renames the subfolders with their parent, so their entries follow.
+                foreach (String folder in new List<String>(mails.Keys))
+                {
+                    if (folder.StartsWith(oldFolderName + folderSeparator))
+                    {
+                        String newName = newFolderName + folder.Substring(oldFolderName.Length);
+                        mails[newName] = mails[folder];
+                        mails.Remove(folder);
+                        nextUID[newName] = nextUID[folder];
+                        nextUID.Remove(folder);
+                    }
+                }
                 imapClient.RenameFolder(oldFolderName, newFolderName);
             }
         }
@@ -625,8 +641,10 @@ namespace MakeMyMail
                 {
                     System.Windows.Forms.MessageBox.Show("Error:" + exp.Message, "Error deleting Folder", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                 }
-                // The folder leaves the cache even when the server delete failed.
+                // The folder leaves the cache even when the server delete failed. Its next UID
+                // goes too, so a new folder of the same name starts again.
                 mails.Remove(folderName);
+                nextUID.Remove(folderName);
                 storeMails(filename, mails);
             }
         }

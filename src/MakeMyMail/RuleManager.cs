@@ -90,20 +90,20 @@ namespace MakeMyMail
             }
             // read in old user profile based rules
             XmlFileSerializer<List<Rule>> rulefileserializer = new XmlFileSerializer<List<Rule>>();
+            List<System.IO.FileInfo> imported = new List<System.IO.FileInfo>();
             try
             {
                 // get all rule-files
                 System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(profileRulesFolder);
                 foreach (System.IO.FileInfo fileInfo in di.GetFiles("*.xml"))
                 {
-                    // Every other .xml file is merged into the list and then deleted, so it is
-                    // imported only once.
+                    // Every other .xml file is merged into the list and deleted once rules.xml
+                    // holds it, so it is imported only once.
                     if (fileInfo.Name != "rules.xml")
                     {
                         // load them
                         rulelist.AddRange(rulefileserializer.Deserialize(di.FullName + fileInfo.Name));
-                        // clean up
-                        fileInfo.Delete();
+                        imported.Add(fileInfo);
                     }
                 }
             }
@@ -122,6 +122,11 @@ namespace MakeMyMail
             if (saveRules() == false)
             {
                 errorcode = 2;
+            }
+            else
+            {
+                // clean up
+                imported.ForEach(fileInfo => fileInfo.Delete());
             }
             return errorcode;
         }

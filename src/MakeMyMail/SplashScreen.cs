@@ -32,13 +32,16 @@ namespace MakeMyMail
             // and both timers may all call this.
             if (splashScreenThread == null)
                 return;
-            if (splashScreenForm == null)
+            // The click and the timer may get here at once: only the one that takes the form
+            // closes it.
+            Form form = Interlocked.Exchange(ref splashScreenForm, null);
+            if (form == null)
                 return;
             try
             {
                 // The timers call this on pool threads, so Close is marshalled to the form's thread
                 // with Invoke.
-                splashScreenForm.Invoke(new MethodInvoker(splashScreenForm.Close));
+                form.Invoke(new MethodInvoker(form.Close));
             }
             catch (Exception ee)
             {

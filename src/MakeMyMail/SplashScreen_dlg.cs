@@ -59,6 +59,9 @@ namespace MakeMyMail
         }
 
         private SplashScreen splash;
+        // Keeps the timer of RunAt referenced until it has fired, so a garbage collection does not
+        // drop it.
+        private System.Threading.Timer timer;
 
         //Konstruktoren
 
@@ -91,7 +94,7 @@ namespace MakeMyMail
             System.Threading.TimerCallback dlg = new System.Threading.TimerCallback(closing);
             // A period of -1 ms makes the timer fire once only, on a thread-pool thread rather
             // than the UI thread.
-            new System.Threading.Timer(dlg, null, time, new TimeSpan(-1));
+            timer = new System.Threading.Timer(dlg, null, time, new TimeSpan(-1));
         }
 
         public void closing(Object state)

@@ -37,9 +37,9 @@ namespace imap_client_app
 			// Rebuilds the tree and empties the list on the UI thread first. The server fetch then
 			// runs on a worker thread.
 			refreshAll();
-            // A new refresh thread starts only when no earlier one is in the Running state.
-            // Otherwise the click only redraws from the cache.
-            if (refreshThread == null || (refreshThread.ThreadState != ThreadState.Running))
+            // A new refresh thread starts only when no earlier one is still alive, running or
+            // waiting. Otherwise the click only redraws from the cache.
+            if (refreshThread == null || !refreshThread.IsAlive)
             {
                 refreshThread = new Thread(new ThreadStart(runRefreshAll));
                 refreshThread.Start();
@@ -56,7 +56,7 @@ namespace imap_client_app
             
             this.setRunRulesButtonEnabled(false);
             this.setRefreshAnimationVisibility(true);
-            mailMan.getNewMails(m_pServer.Text, (int)m_pPort.Value, m_pUserName.Text, m_pPassword.Text);
+            getNewMails();
             refreshAll();
             this.setRunRulesButtonEnabled(true); 
             this.setRefreshAnimationVisibility(false);
@@ -106,7 +106,7 @@ namespace imap_client_app
             // finishes.
             refreshMailListView(selectedNode);
 
-            if (refreshThread == null || (refreshThread.ThreadState != ThreadState.Running))
+            if (refreshThread == null || !refreshThread.IsAlive)
             {
                 refreshThread = new Thread(new ThreadStart(runMailListRefresh));
                 refreshThread.Start();
@@ -121,13 +121,31 @@ namespace imap_client_app
 
             this.setRunRulesButtonEnabled(false);
             this.setRefreshAnimationVisibility(true);
-            mailMan.getNewMails(m_pServer.Text, (int)m_pPort.Value, m_pUserName.Text, m_pPassword.Text);
+            getNewMails();
             refreshMailListView(selectedNode);
             this.setRunRulesButtonEnabled(true);
             this.setRefreshAnimationVisibility(false); 
         }
         
 
+
+        /// <summary>
+        /// Runs on a worker thread: the login fields are read on the UI thread, then the fetch runs
+        /// here.
+        /// </summary>
+        private void getNewMails()
+        {
+            string server = null, username = null, password = null;
+            int port = 0;
+            this.Invoke(new MethodInvoker(delegate
+            {
+                server = m_pServer.Text;
+                port = (int)m_pPort.Value;
+                username = m_pUserName.Text;
+                password = m_pPassword.Text;
+            }));
+            mailMan.getNewMails(server, port, username, password);
+        }
 
         public delegate void setRefreshAnimationVisibilityDelegate(bool visible);
         public void setRefreshAnimationVisibility(bool visible)
@@ -212,14 +230,23 @@ namespace imap_client_app
 					Console.WriteLine(oldPath + " - " + newPath);
 					mailMan.renameFolder(oldPath,newPath);
 					// Text and Tag are both updated, so later selections and deletes use the new
-					// path.
+					// path; the subfolders' Tags take it as their new start.
 					m_pFolders.SelectedNode.Text = frm.wp_Folder;
 					m_pFolders.SelectedNode.Tag = newPath;
+					renameSubfolders(m_pFolders.SelectedNode.Nodes,oldPath,newPath);
 				}
 			}
 			catch(Exception x)
 			{
 				MessageBox.Show(this,"Error:" + x.Message,"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
+			}
+		}
+
+		private void renameSubfolders(TreeNodeCollection nodes,string oldPath,string newPath)
+		{
+			foreach(TreeNode node in nodes){
+				node.Tag = newPath + node.Tag.ToString().Substring(oldPath.Length);
+				renameSubfolders(node.Nodes,oldPath,newPath);
 			}
 		}
 
@@ -300,8 +327,10 @@ namespace imap_client_app
 
 		private void menuItem_moveMail_Click(object sender, System.EventArgs e)
 		{
-			MakeMyMail.MoveMail_dlg moveMail = new MakeMyMail.MoveMail_dlg(mailMan,m_pMessagesList.SelectedItems[0].SubItems[0].Text.ToString());
-			moveMail.ShowDialog();
+			if(m_pMessagesList.SelectedItems.Count > 0){
+				MakeMyMail.MoveMail_dlg moveMail = new MakeMyMail.MoveMail_dlg(mailMan,m_pMessagesList.SelectedItems[0].SubItems[0].Text.ToString());
+				moveMail.ShowDialog();
+			}
 		}
 		private void m_pServer_TextChanged(object sender, System.EventArgs e)
 		{
@@ -310,8 +339,8 @@ namespace imap_client_app
 
         private void runRules_Click(object sender, System.EventArgs e)
         {
-            // Rules run on the UI thread, and only while no refresh thread is running.
-            if (refreshThread == null || (refreshThread.ThreadState != ThreadState.Running))
+            // Rules run on the UI thread, and only while no refresh thread is alive.
+            if (refreshThread == null || !refreshThread.IsAlive)
             {
                 this.runRules.Enabled = false;
                 mailMan.runRules();
@@ -493,8 +522,8 @@ namespace imap_client_app
             if(e.KeyCode == Keys.Delete)
             {
                 // Deleting needs exactly one selected mail, and a refresh thread that has been
-                // started at least once and is not running now.
-                if (m_pFolders != null && m_pMessagesList != null && m_pFolders.SelectedNode != null && m_pMessagesList.SelectedItems.Count == 1 && refreshThread != null && (refreshThread.ThreadState != ThreadState.Running))
+                // started at least once and has ended.
+                if (m_pFolders != null && m_pMessagesList != null && m_pFolders.SelectedNode != null && m_pMessagesList.SelectedItems.Count == 1 && refreshThread != null && !refreshThread.IsAlive)
                 {
                     this.mailMan.deleteMail((string)m_pFolders.SelectedNode.Tag, Int32.Parse(m_pMessagesList.SelectedItems[0].Name));
                     refreshMailListView((string)m_pFolders.SelectedNode.Tag);

@@ -106,8 +106,14 @@ namespace MakeMyMail.Tests
             return Application.OpenForms.Cast<Form>().Any(form => form.GetType().Name == typeName);
         }
 
-        /// <summary>Runs the action, closing the message boxes it shows on this thread; returns their captions.</summary>
+        /// <summary>Runs the action, closing the message boxes it shows; returns their captions.</summary>
         public static List<string> ClosingMessageBoxes(Action action)
+        {
+            return Answering("MessageBoxForm", box => box.Close(), action);
+        }
+
+        /// <summary>Runs the action, answering each form of the type that it opens; returns their captions.</summary>
+        public static List<string> Answering(string typeName, Action<Form> answer, Action action)
         {
             List<string> captions = new List<string>();
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
@@ -115,10 +121,10 @@ namespace MakeMyMail.Tests
                 timer.Interval = 100;
                 timer.Tick += delegate
                 {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.GetType().Name == "MessageBoxForm").ToList())
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.GetType().Name == typeName).ToList())
                     {
-                        captions.Add(box.Text);
-                        box.Close();
+                        captions.Add(form.Text);
+                        answer(form);
                     }
                 };
                 timer.Start();
@@ -150,11 +156,17 @@ namespace MakeMyMail.Tests
             }
         }
 
-        /// <summary>Creates INBOX.name.</summary>
-        public static void CreateFolder(string user, string name)
+        /// <summary>Creates parent.name, INBOX.name by default.</summary>
+        public static void CreateFolder(string user, string name, string parent = "INBOX")
         {
             using (ImapClient client = Open(user))
-                client.Inbox.Create(name, true);
+                client.GetFolder(parent).Create(name, true);
+        }
+
+        public static void DeleteFolder(string user, string folder)
+        {
+            using (ImapClient client = Open(user))
+                client.GetFolder(folder).Delete();
         }
 
         public static List<string> Folders(string user)

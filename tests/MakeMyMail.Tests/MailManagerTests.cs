@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -51,6 +52,10 @@ namespace MakeMyMail.Tests
                 Assert.Equal(new[] { "two" }, Subjects(next, "INBOX.Archive"));
                 Assert.Equal(new[] { "note", "second note" }, Imap.Subjects(work.User, "INBOX"));
                 Assert.Equal(new[] { "note", "second note" }, Subjects(next, "INBOX"));
+
+                // With mails.dat lost, the change still queued for INBOX.Archive stops no fetch.
+                File.Delete("mails.dat");
+                Assert.Equal(new[] { "two" }, Subjects(work.Fetched(), "INBOX.Archive"));
             }
         }
 
@@ -80,6 +85,12 @@ namespace MakeMyMail.Tests
                 manager.deleteFolder("INBOX.Old");
                 Assert.Equal(new[] { "INBOX", "Top" }, Imap.Folders(work.User).OrderBy(f => f));
                 Assert.Equal(new[] { "INBOX", "Top" }, manager.Folders.OrderBy(f => f));
+
+                // A folder made again under a deleted one's name is fetched from its first UID.
+                manager.createFolder("INBOX", "Old", tree);
+                Imap.Append(work.User, "INBOX.Old", Imap.Message("bob@example.com", "three"));
+                manager.getNewMails(WorkFolder.Server, WorkFolder.Port, work.User, WorkFolder.Password);
+                Assert.Equal(new[] { "three" }, Subjects(manager, "INBOX.Old"));
             }
         }
     }

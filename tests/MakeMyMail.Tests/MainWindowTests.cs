@@ -63,6 +63,15 @@ namespace MakeMyMail.Tests
                 Go(work, form, WorkFolder.Port, WorkFolder.Password);
                 Assert.Equal(new[] { "four", "one", "two" }, manager.Mails["INBOX"].Select(mail => mail.Subject).OrderBy(s => s));
                 Assert.Single(manager.Mails["INBOX.Work"]);
+
+                // INBOX.Work, deleted while it has a subfolder, is listed but cannot be selected: it
+                // keeps its cached mail, and INBOX, listed after it, is still fetched.
+                Imap.CreateFolder(work.User, "Sub", "INBOX.Work");
+                Imap.DeleteFolder(work.User, "INBOX.Work");
+                Imap.Append(work.User, "INBOX", Imap.Message("erin@example.com", "five"));
+                Go(work, form, WorkFolder.Port, WorkFolder.Password);
+                Assert.Equal(4, manager.Mails["INBOX"].Count);
+                Assert.Single(manager.Mails["INBOX.Work"]);
             }
         }
 
@@ -93,12 +102,43 @@ namespace MakeMyMail.Tests
             {
                 imap_client_app.frm_Main form = work.Window();
                 Assert.Equal(new[] { "Error" }, WorkFolder.ClosingMessageBoxes(() => Go(work, form, WorkFolder.Port, "wrong")));
+                // Go again while the first fetch waits for the window starts no second fetch.
+                ((Button)form.Controls["m_pGo"]).PerformClick();
+                System.Threading.Thread.Sleep(200);
+                Assert.Equal(new[] { "Error" }, WorkFolder.ClosingMessageBoxes(() => Go(work, form, WorkFolder.Port, "wrong")));
                 Assert.Empty(WorkFolder.ClosingMessageBoxes(() => Go(work, form, 1, WorkFolder.Password)));
                 Assert.Empty(Root(form).Nodes);
 
                 Imap.Append(work.User, "INBOX", Imap.Message("bob@example.com", "one"));
                 Go(work, form, WorkFolder.Port, WorkFolder.Password);
                 Assert.Equal("INBOX", Root(form).Nodes[0].Tag);
+            }
+        }
+
+        [Fact]
+        public void RenameFolderRenamesItsSubfoldersInTheTreeTheCacheAndOnTheServer()
+        {
+            using (WorkFolder work = new WorkFolder())
+            {
+                Imap.CreateFolder(work.User, "Work");
+                Imap.CreateFolder(work.User, "Sub", "INBOX.Work");
+                Imap.Append(work.User, "INBOX.Work.Sub", Imap.Message("bob@example.com", "one"));
+                imap_client_app.frm_Main form = work.Window();
+                MailManager manager = (MailManager)WorkFolder.Field(form, "mailMan");
+                Go(work, form, WorkFolder.Port, WorkFolder.Password);
+                TreeNode folder = Root(form).Nodes[0].Nodes[0];
+                ((TreeView)form.Controls["m_pFolders"]).SelectedNode = folder;
+                Assert.True(WorkFolder.Pump(() => !((System.Threading.Thread)WorkFolder.Field(form, "refreshThread")).IsAlive));
+
+                WorkFolder.Answering("wfrm_Folder", dialog =>
+                {
+                    dialog.Controls["m_pFolder"].Text = "Old";
+                    ((Button)dialog.Controls["m_pOk"]).PerformClick();
+                }, ((MenuItem)WorkFolder.Field(form, "menuItem_RenameFolder")).PerformClick);
+
+                Assert.Equal(new[] { "INBOX.Old", "INBOX.Old.Sub" }, new[] { folder.Tag, folder.Nodes[0].Tag });
+                Assert.Equal(new[] { "one" }, manager.Mails["INBOX.Old.Sub"].Select(mail => mail.Subject));
+                Assert.Equal(new[] { "INBOX", "INBOX.Old", "INBOX.Old.Sub" }, Imap.Folders(work.User).OrderBy(f => f));
             }
         }
 

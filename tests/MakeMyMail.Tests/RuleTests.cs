@@ -48,6 +48,12 @@ namespace MakeMyMail.Tests
                 Rule dave = new Rule(Guid.NewGuid(), "dave@example.com", "INBOX.Dave", "dave", true, "", "", "");
                 new XmlFileSerializer<List<Rule>>().Serialize("other.xml", new List<Rule> { dave });
 
+                // While rules.xml cannot be written, the file imported stays.
+                Directory.CreateDirectory("rules.xml");
+                Assert.Equal(new[] { "Error" }, WorkFolder.ClosingMessageBoxes(() => Assert.Equal(2, new RuleManager().initRules())));
+                Assert.True(File.Exists("other.xml"));
+                Directory.Delete("rules.xml");
+
                 RuleManager rules = new RuleManager();
                 Assert.Equal(1, rules.initRules()); // no rules.xml yet
                 Assert.Equal("dave@example.com", rules.getRule(dave.uid).emailadr);
@@ -91,6 +97,8 @@ namespace MakeMyMail.Tests
                 Imap.CreateFolder(work.User, "Work");
                 Imap.Append(work.User, "INBOX", Imap.Message("bob@example.com", "one"), Imap.Message("carol@example.com", "two"), Imap.Message("bob@example.com", "three"));
                 MailManager manager = work.Fetched();
+                // "move mail" with no mail selected in the window opens nothing.
+                ((MenuItem)WorkFolder.Field(work.Window(), "menuItem1")).PerformClick();
                 MoveMail_dlg dialog = new MoveMail_dlg(manager, "bob@example.com");
                 dialog.Show();
 

@@ -24,6 +24,12 @@ namespace LumiSoft.Net.IMAP.Client
             client.Authenticate(userName, password);
         }
 
+        /// <summary>Logs out and closes the connection; does nothing when not connected.</summary>
+        public void Disconnect()
+        {
+            client.Disconnect(true);
+        }
+
         public bool Connected
         {
             get { return client.IsConnected; }
