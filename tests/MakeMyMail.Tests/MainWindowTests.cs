@@ -102,7 +102,7 @@ namespace MakeMyMail.Tests
             {
                 imap_client_app.frm_Main form = work.Window();
                 Assert.Equal(new[] { "Error" }, WorkFolder.ClosingMessageBoxes(() => Go(work, form, WorkFolder.Port, "wrong")));
-                // Go again while the first fetch waits for the window starts no second fetch.
+                // A second Go while the first fetch waits on the window's thread starts no second fetch.
                 ((Button)form.Controls["m_pGo"]).PerformClick();
                 System.Threading.Thread.Sleep(200);
                 Assert.Equal(new[] { "Error" }, WorkFolder.ClosingMessageBoxes(() => Go(work, form, WorkFolder.Port, "wrong")));
