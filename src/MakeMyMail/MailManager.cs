@@ -510,7 +510,11 @@ namespace MakeMyMail
         public void runRules()
         {
             int rulecount = 0;
-            rulecount = rulemanager.getRulesCount();
+            // Before the first fetch there is no INBOX, and so nothing to sort.
+            if (mails.ContainsKey("INBOX"))
+            {
+                rulecount = rulemanager.getRulesCount();
+            }
             for (int i = 0; i < rulecount; i++)
             {
                 Rule myRule;

@@ -74,6 +74,10 @@ namespace MakeMyMail.Tests
             using (WorkFolder work = new WorkFolder())
             {
                 Imap.Append(work.User, "INBOX", Imap.Message("bob@example.com", "one"), Imap.Message("carol@example.com", "two"), Imap.Message("bob@example.com", "three"));
+                // Before the first fetch there is no INBOX to sort: the rules do nothing.
+                MailManager unfetched = work.Manager();
+                unfetched.RuleManager.addRule("bob@example.com", "INBOX.Bob", "bob", true, "", "", "");
+                unfetched.runRules();
                 MailManager manager = work.Fetched();
                 manager.RuleManager.addRule("carol@example.com", "INBOX.Carol", "carol", false, "", "", "");
                 manager.RuleManager.addRule("Bob@Example.com", "INBOX.Bob", "bob", true, "", "", "");
