@@ -202,9 +202,10 @@ namespace imap_client_app
 		private void menuItem_DeleteFolder_Click(object sender, System.EventArgs e)
 		{
 			// The folder is removed through the manager first, then its node is taken out of the
-			// tree.
+			// tree. Offline the manager keeps the folder, and the tree keeps its node.
 			this.mailMan.deleteFolder((string)m_pFolders.SelectedNode.Tag);
-			m_pFolders.SelectedNode.Remove();
+			if(!mailMan.Mails.ContainsKey((string)m_pFolders.SelectedNode.Tag))
+				m_pFolders.SelectedNode.Remove();
 		}
 
 		private void menuItem_RenameFolder_Click(object sender, System.EventArgs e)
@@ -230,10 +231,13 @@ namespace imap_client_app
 					Console.WriteLine(oldPath + " - " + newPath);
 					mailMan.renameFolder(oldPath,newPath);
 					// Text and Tag are both updated, so later selections and deletes use the new
-					// path; the subfolders' Tags take it as their new start.
-					m_pFolders.SelectedNode.Text = frm.wp_Folder;
-					m_pFolders.SelectedNode.Tag = newPath;
-					renameSubfolders(m_pFolders.SelectedNode.Nodes,oldPath,newPath);
+					// path; the subfolders' Tags take it as their new start. Offline the manager
+					// renames nothing, and the node keeps its name.
+					if(mailMan.Mails.ContainsKey(newPath)){
+						m_pFolders.SelectedNode.Text = frm.wp_Folder;
+						m_pFolders.SelectedNode.Tag = newPath;
+						renameSubfolders(m_pFolders.SelectedNode.Nodes,oldPath,newPath);
+					}
 				}
 			}
 			catch(Exception x)

@@ -115,6 +115,16 @@ namespace MakeMyMail.Tests
             }
         }
 
+        /// <summary>Selects the folder's node, closing the error box of a fetch made offline.</summary>
+        private static void Select(imap_client_app.frm_Main form, TreeNode folder)
+        {
+            WorkFolder.ClosingMessageBoxes(() =>
+            {
+                ((TreeView)form.Controls["m_pFolders"]).SelectedNode = folder;
+                Assert.True(WorkFolder.Pump(() => !((System.Threading.Thread)WorkFolder.Field(form, "refreshThread")).IsAlive));
+            });
+        }
+
         [Fact]
         public void RenameFolderRenamesItsSubfoldersInTheTreeTheCacheAndOnTheServer()
         {
@@ -123,18 +133,27 @@ namespace MakeMyMail.Tests
                 Imap.CreateFolder(work.User, "Work");
                 Imap.CreateFolder(work.User, "Sub", "INBOX.Work");
                 Imap.Append(work.User, "INBOX.Work.Sub", Imap.Message("bob@example.com", "one"));
+                work.Save(work.Fetched());
                 imap_client_app.frm_Main form = work.Window();
                 MailManager manager = (MailManager)WorkFolder.Field(form, "mailMan");
-                Go(work, form, WorkFolder.Port, WorkFolder.Password);
-                TreeNode folder = Root(form).Nodes[0].Nodes[0];
-                ((TreeView)form.Controls["m_pFolders"]).SelectedNode = folder;
-                Assert.True(WorkFolder.Pump(() => !((System.Threading.Thread)WorkFolder.Field(form, "refreshThread")).IsAlive));
-
-                WorkFolder.Answering("wfrm_Folder", dialog =>
+                Action rename = () => WorkFolder.Answering("wfrm_Folder", dialog =>
                 {
                     dialog.Controls["m_pFolder"].Text = "Old";
                     ((Button)dialog.Controls["m_pOk"]).PerformClick();
                 }, ((MenuItem)WorkFolder.Field(form, "menuItem_RenameFolder")).PerformClick);
+
+                // Offline the folder is neither renamed nor deleted, in the cache or in the tree.
+                TreeNode offline = Root(form).Nodes.Cast<TreeNode>().Single(node => (string)node.Tag == "INBOX.Work");
+                Select(form, offline);
+                rename();
+                ((MenuItem)WorkFolder.Field(form, "menuItem_DeleteFolder")).PerformClick();
+                Assert.Equal("INBOX.Work", offline.Tag);
+                Assert.NotNull(offline.TreeView);
+
+                Go(work, form, WorkFolder.Port, WorkFolder.Password);
+                TreeNode folder = Root(form).Nodes[0].Nodes[0];
+                Select(form, folder);
+                rename();
 
                 Assert.Equal(new[] { "INBOX.Old", "INBOX.Old.Sub" }, new[] { folder.Tag, folder.Nodes[0].Tag });
                 Assert.Equal(new[] { "one" }, manager.Mails["INBOX.Old.Sub"].Select(mail => mail.Subject));
