@@ -221,7 +221,6 @@ namespace MakeMyMail
         {
             this.synchronizeWithServer();
             Dictionary<String, List<Mail>> templist = null;
-            IMAP_Client imp = client;
             if (client.Connected)
             {
                 templist = new Dictionary<String, List<Mail>>();
@@ -246,28 +245,28 @@ namespace MakeMyMail
                         continue;
                     }
 
-                    int cntRecentMessages = imp.RecentMessagesCount;
+                    int cntRecentMessages = client.RecentMessagesCount;
                     IMAP_SequenceSet seq = new IMAP_SequenceSet();
-                    int cntMessages = imp.MessagesCount;
+                    int cntMessages = client.MessagesCount;
 
                     IMAP_FetchItem_Flags fetchFlags = IMAP_FetchItem_Flags.UID | IMAP_FetchItem_Flags.Size | IMAP_FetchItem_Flags.MessageFlags | IMAP_FetchItem_Flags.Message | IMAP_FetchItem_Flags.Envelope;
                     IMAP_FetchItem[] items = new IMAP_FetchItem[0];
                     // When nextUID is at or past UIDNext, nothing is new and items stays empty.
-                    if (mode == "new" && nextUID[folder] < imp.UIDNext)
+                    if (mode == "new" && nextUID[folder] < client.UIDNext)
                     {
                         // This handles a single new UID. For example, nextUID 5 and UIDNext 6 give
                         // "5", while UIDNext 10 would give "5:9".
-                        if (nextUID[folder] - (imp.UIDNext - 1) == 0)
+                        if (nextUID[folder] - (client.UIDNext - 1) == 0)
                         {
                             seq.Parse(nextUID[folder].ToString());
                             Console.WriteLine("Folder: " + folder + "  sequence: " + nextUID[folder].ToString());
                         }
                         else
                         {
-                            seq.Parse(nextUID[folder] + ":" + (imp.UIDNext - 1));
-                            Console.WriteLine("Folder: " + folder + "  sequence: " + nextUID[folder] + ":" + (imp.UIDNext - 1));
+                            seq.Parse(nextUID[folder] + ":" + (client.UIDNext - 1));
+                            Console.WriteLine("Folder: " + folder + "  sequence: " + nextUID[folder] + ":" + (client.UIDNext - 1));
                         }
-                        items = imp.FetchMessages(seq, fetchFlags, true, true);
+                        items = client.FetchMessages(seq, fetchFlags, true, true);
                         Console.WriteLine("Items loaded: " + items.Length);
                     }
                     else if (mode == "all")
@@ -316,7 +315,7 @@ namespace MakeMyMail
                         templist.Add(folder, list);
                     }
                     // The next "new" pass starts from the server's UIDNext.
-                    nextUID[folder] = imp.UIDNext;
+                    nextUID[folder] = client.UIDNext;
                 }
             }
             return templist;
