@@ -245,9 +245,7 @@ namespace MakeMyMail
                         continue;
                     }
 
-                    int cntRecentMessages = client.RecentMessagesCount;
                     IMAP_SequenceSet seq = new IMAP_SequenceSet();
-                    int cntMessages = client.MessagesCount;
 
                     IMAP_FetchItem_Flags fetchFlags = IMAP_FetchItem_Flags.UID | IMAP_FetchItem_Flags.Size | IMAP_FetchItem_Flags.MessageFlags | IMAP_FetchItem_Flags.Message | IMAP_FetchItem_Flags.Envelope;
                     IMAP_FetchItem[] items = new IMAP_FetchItem[0];

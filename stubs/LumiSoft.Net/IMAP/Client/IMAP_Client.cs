@@ -57,16 +57,6 @@ namespace LumiSoft.Net.IMAP.Client
             selectedFolder.Open(FolderAccess.ReadWrite);
         }
 
-        public int MessagesCount
-        {
-            get { return selectedFolder.Count; }
-        }
-
-        public int RecentMessagesCount
-        {
-            get { return selectedFolder.Recent; }
-        }
-
         public long UIDNext
         {
             get { return selectedFolder.UidNext.Value.Id; }
