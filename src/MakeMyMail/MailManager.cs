@@ -99,12 +99,12 @@ namespace MakeMyMail
             // either.
             if (mails != null && mails.Count > 0)
             {
-                System.IO.FileStream reader = new System.IO.FileStream(filename, System.IO.FileMode.Create);
+                System.IO.FileStream writer = new System.IO.FileStream(filename, System.IO.FileMode.Create);
                 try
                 {
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                    formatter.Serialize(reader, nextUID);
-                    formatter.Serialize(reader, mails);
+                    formatter.Serialize(writer, nextUID);
+                    formatter.Serialize(writer, mails);
                 }
                 catch (System.Runtime.Serialization.SerializationException e)
                 {
@@ -118,7 +118,7 @@ namespace MakeMyMail
                 }
                 finally
                 {
-                    reader.Close();
+                    writer.Close();
                 }
                 return 0;
             }
@@ -130,7 +130,7 @@ namespace MakeMyMail
 
         public Dictionary<String, List<KeyValuePair<int, bool>>> loadChanges(String filename)
         {
-            Dictionary<String, List<KeyValuePair<int, bool>>> mails = new Dictionary<string, List<KeyValuePair<int, bool>>>();
+            Dictionary<String, List<KeyValuePair<int, bool>>> changes = new Dictionary<string, List<KeyValuePair<int, bool>>>();
             System.IO.FileStream reader = null;
             try
             {
@@ -138,12 +138,12 @@ namespace MakeMyMail
             }
             catch (Exception exp)
             {
-                return mails;
+                return changes;
             }
             try
             {
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                mails = (Dictionary<String, List<KeyValuePair<int, bool>>>)formatter.Deserialize(reader);
+                changes = (Dictionary<String, List<KeyValuePair<int, bool>>>)formatter.Deserialize(reader);
             }
             catch (System.Runtime.Serialization.SerializationException e)
             {
@@ -164,16 +164,16 @@ namespace MakeMyMail
             {
                 reader.Close();
             }
-            return mails;
+            return changes;
         }
 
-        public int storeChanges(String filename, Dictionary<String, List<KeyValuePair<int, bool>>> mails)
+        public int storeChanges(String filename, Dictionary<String, List<KeyValuePair<int, bool>>> changes)
         {
-            System.IO.FileStream reader = new System.IO.FileStream(filenameChanges, System.IO.FileMode.Create);
+            System.IO.FileStream writer = new System.IO.FileStream(filenameChanges, System.IO.FileMode.Create);
             try
             {
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                formatter.Serialize(reader, mails);
+                formatter.Serialize(writer, changes);
             }
             catch (System.Runtime.Serialization.SerializationException e)
             {
@@ -187,7 +187,7 @@ namespace MakeMyMail
             }
             finally
             {
-                reader.Close();
+                writer.Close();
             }
             return 0;
         }
