@@ -397,24 +397,24 @@ namespace MakeMyMail
             return false;
         }
 
-        public void refreshFolderTreeView(TreeView listView)
+        public void refreshFolderTreeView(TreeView treeView)
         {
             
                
-            if (listView != null)
+            if (treeView != null)
             {
-                if ((listView != null) && (!listView.IsDisposed))
+                if ((treeView != null) && (!treeView.IsDisposed))
                 {
-                    if (listView.SelectedNode != null)
+                    if (treeView.SelectedNode != null)
                     {
-                        String selectedFolder = listView.SelectedNode.Name;
+                        String selectedFolder = treeView.SelectedNode.Name;
                     }
-                    listView.Nodes.Clear();
+                    treeView.Nodes.Clear();
                 }
-                TreeNode inbox = new TreeNode("Your IMAP folders");
-                inbox.Expand();
-                inbox.Tag = "";
-                listView.Nodes.Add(inbox);
+                TreeNode root = new TreeNode("Your IMAP folders");
+                root.Expand();
+                root.Tag = "";
+                treeView.Nodes.Add(root);
                 if (mails != null)
                 {
                     if (mails.Count > 0)
@@ -427,7 +427,7 @@ namespace MakeMyMail
                             String[] foldernames = pair.Key.Split(folderSeparator);
                             if (foldernames.Length > 1)
                             {
-                                TreeNodeCollection nodeCollection = inbox.Nodes;
+                                TreeNodeCollection nodeCollection = root.Nodes;
                                 String path = "";
                                 foreach (String name in foldernames)
                                 {
@@ -455,7 +455,7 @@ namespace MakeMyMail
                             {
                                 TreeNode node = new TreeNode(pair.Key);
                                 node.Tag = pair.Key;
-                                inbox.Nodes.Add(node);
+                                root.Nodes.Add(node);
                             }
 
                         }
