@@ -488,7 +488,7 @@ namespace imap_client_app
         private System.Windows.Forms.Button button2;
         private System.Windows.Forms.PictureBox statusPictureBox;
         private System.Threading.Thread refreshThread;
-        private string selectedNode;
+        private string selectedFolder;
         private System.Windows.Forms.Button button3;
     }
 }

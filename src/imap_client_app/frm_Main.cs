@@ -101,10 +101,10 @@ namespace imap_client_app
             }
 
             // The worker thread reads this field to decide which folder to redraw after fetching.
-            selectedNode = e.Node.Tag.ToString();
+            selectedFolder = e.Node.Tag.ToString();
             // Shows the cached mails at once. The background fetch redraws the list when it
             // finishes.
-            refreshMailListView(selectedNode);
+            refreshMailListView(selectedFolder);
 
             if (refreshThread == null || !refreshThread.IsAlive)
             {
@@ -122,7 +122,7 @@ namespace imap_client_app
             this.setRunRulesButtonEnabled(false);
             this.setRefreshAnimationVisibility(true);
             getNewMails();
-            refreshMailListView(selectedNode);
+            refreshMailListView(selectedFolder);
             this.setRunRulesButtonEnabled(true);
             this.setRefreshAnimationVisibility(false); 
         }
@@ -348,7 +348,7 @@ namespace imap_client_app
             {
                 this.runRules.Enabled = false;
                 mailMan.runRules();
-                refreshMailListView(selectedNode);
+                refreshMailListView(selectedFolder);
                 this.runRules.Enabled = true;
             }
 
@@ -376,8 +376,8 @@ namespace imap_client_app
         {
             refreshFolderTreeView();
             // The rebuilt tree has no selection, so the list is cleared to match it.
-            selectedNode = null;
-            refreshMailListView(selectedNode);
+            selectedFolder = null;
+            refreshMailListView(selectedFolder);
         }
 
         //load mails in selected folder
