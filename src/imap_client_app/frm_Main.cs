@@ -332,7 +332,7 @@ namespace imap_client_app
 		private void menuItem_moveMail_Click(object sender, System.EventArgs e)
 		{
 			if(m_pMessagesList.SelectedItems.Count > 0){
-				MakeMyMail.MoveMail_dlg moveMail = new MakeMyMail.MoveMail_dlg(mailMan,m_pMessagesList.SelectedItems[0].SubItems[0].Text.ToString());
+				MakeMyMail.MoveMail_dlg moveMail = new MakeMyMail.MoveMail_dlg(mailMan,m_pMessagesList.SelectedItems[0].SubItems[0].Text);
 				moveMail.ShowDialog();
 			}
 		}
@@ -400,8 +400,8 @@ namespace imap_client_app
                 if (selectedFolder != null && selectedFolder != "")
                 {
                     // If the folder is not in the cache, the list stays empty.
-                    if (mailMan.Mails != null && mailMan.Mails.ContainsKey((string)selectedFolder))
-                        foreach (MakeMyMail.Mail m in mailMan.Mails[(string)selectedFolder])
+                    if (mailMan.Mails != null && mailMan.Mails.ContainsKey(selectedFolder))
+                        foreach (MakeMyMail.Mail m in mailMan.Mails[selectedFolder])
                         {
                             m_pMessagesList.Items.Add(mailToListViewItem(m));
                         }
