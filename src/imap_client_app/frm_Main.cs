@@ -366,8 +366,8 @@ namespace imap_client_app
 
         private void button2_Click(object sender, System.EventArgs e)
         {
-            MakeMyMail.SendMail_dlg smailMan = new MakeMyMail.SendMail_dlg();
-            smailMan.ShowDialog();
+            MakeMyMail.SendMail_dlg sendMail = new MakeMyMail.SendMail_dlg();
+            sendMail.ShowDialog();
 
         }
 
