@@ -55,7 +55,7 @@ namespace imap_client_app
             this.m_pPassword = new System.Windows.Forms.TextBox();
             this.m_pUserName = new System.Windows.Forms.TextBox();
             this.m_pServer = new System.Windows.Forms.TextBox();
-            this.contextMenu_SaveAttahment = new System.Windows.Forms.ContextMenu();
+            this.contextMenu_SaveAttachment = new System.Windows.Forms.ContextMenu();
             this.menuItem_SaveToFile = new System.Windows.Forms.MenuItem();
             this.m_pPort = new System.Windows.Forms.NumericUpDown();
             this.m_pSSL = new System.Windows.Forms.CheckBox();
@@ -239,7 +239,7 @@ namespace imap_client_app
             this.listView1.TabIndex = 19;
             this.listView1.UseCompatibleStateImageBehavior = false;
             this.listView1.View = System.Windows.Forms.View.SmallIcon;
-            this.listView1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.contextMenu_SaveAttahment_MouseUp);
+            this.listView1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.contextMenu_SaveAttachment_MouseUp);
             // 
             // wLabel3
             // 
@@ -288,9 +288,9 @@ namespace imap_client_app
             this.m_pServer.TabIndex = 28;
             this.m_pServer.TextChanged += new System.EventHandler(this.m_pServer_TextChanged);
             // 
-            // contextMenu_SaveAttahment
+            // contextMenu_SaveAttachment
             // 
-            this.contextMenu_SaveAttahment.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.contextMenu_SaveAttachment.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuItem_SaveToFile});
             // 
             // menuItem_SaveToFile
@@ -475,7 +475,7 @@ namespace imap_client_app
 		private System.Windows.Forms.TextBox m_pPassword;
 		private System.Windows.Forms.TextBox m_pUserName;
 		private System.Windows.Forms.TextBox m_pServer;
-		private System.Windows.Forms.ContextMenu contextMenu_SaveAttahment;
+		private System.Windows.Forms.ContextMenu contextMenu_SaveAttachment;
 		private System.Windows.Forms.MenuItem menuItem_SaveToFile;
 		private System.Windows.Forms.NumericUpDown m_pPort;
 		private System.Windows.Forms.CheckBox m_pSSL;

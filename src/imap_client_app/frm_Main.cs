@@ -254,10 +254,10 @@ namespace imap_client_app
 			}
 		}
 
-		private void contextMenu_SaveAttahment_MouseUp(object sender,System.Windows.Forms.MouseEventArgs e)
+		private void contextMenu_SaveAttachment_MouseUp(object sender,System.Windows.Forms.MouseEventArgs e)
 		{
 			if(e.Button == MouseButtons.Right && listView1.SelectedItems.Count > 0){
-				contextMenu_SaveAttahment.Show(listView1,new Point(e.X,e.Y));
+				contextMenu_SaveAttachment.Show(listView1,new Point(e.X,e.Y));
 			}
 		}
 
