@@ -481,23 +481,23 @@ namespace imap_client_app
                                 // Reuses a node already created for a shared parent, so siblings
                                 // hang under one node. The match is exact text, one level at a
                                 // time.
-                                TreeNode TN = FindNode(nodeCollection, subfolder);
-                                if (TN == null)
+                                TreeNode node = FindNode(nodeCollection, subfolder);
+                                if (node == null)
                                 {
-                                    TN = new TreeNode(subfolder);
-                                    TN.Tag = tag;
-                                    nodeCollection.Add(TN);
+                                    node = new TreeNode(subfolder);
+                                    node.Tag = tag;
+                                    nodeCollection.Add(node);
                                 }
-                                nodeCollection = TN.Nodes;
+                                nodeCollection = node.Nodes;
                             }
                         }
                         //folder is in root catalog, no subfolders; its node may stand
                         //already as the parent of a subfolder listed before it
                         else if (FindNode(root.Nodes, folder) == null)
                         {
-                            TreeNode TN = new TreeNode(folder);
-                            TN.Tag = folder;
-                            root.Nodes.Add(TN);
+                            TreeNode node = new TreeNode(folder);
+                            node.Tag = folder;
+                            root.Nodes.Add(node);
                         }
                     }
                 }
