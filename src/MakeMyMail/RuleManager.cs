@@ -58,14 +58,14 @@ namespace MakeMyMail
             }
         }
 
-        public bool delRule(Guid u)
+        public bool delRule(Guid id)
         {
-            Console.WriteLine(u);
+            Console.WriteLine(id);
             foreach (Rule rule in rulelist)
             {
                 // Returns right after removing the first match, so the foreach does not continue
                 // over the changed list.
-                if (rule.uid.CompareTo(u) == 0)
+                if (rule.uid.CompareTo(id) == 0)
                 {
                     rulelist.Remove(rule);
                     Console.WriteLine("Delete rule");
