@@ -78,7 +78,7 @@ namespace MakeMyMail
 
             System.Threading.TimerCallback dlg = new System.Threading.TimerCallback(StopSplashScreen);
 
-            new System.Threading.Timer(dlg, null, time, new TimeSpan(-1));
+            new System.Threading.Timer(dlg, null, time, System.Threading.Timeout.InfiniteTimeSpan);
 
 
 

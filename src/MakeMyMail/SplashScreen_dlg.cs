@@ -94,7 +94,7 @@ namespace MakeMyMail
             System.Threading.TimerCallback dlg = new System.Threading.TimerCallback(closing);
             // A period of -1 ms makes the timer fire once only, on a thread-pool thread rather
             // than the UI thread.
-            timer = new System.Threading.Timer(dlg, null, time, new TimeSpan(-1));
+            timer = new System.Threading.Timer(dlg, null, time, System.Threading.Timeout.InfiniteTimeSpan);
         }
 
         public void closing(Object state)
