@@ -76,9 +76,9 @@ namespace MakeMyMail
 
             if (time < TimeSpan.Zero) time = TimeSpan.Zero;
 
-            System.Threading.TimerCallback dlg = new System.Threading.TimerCallback(StopSplashScreen);
+            System.Threading.TimerCallback callback = new System.Threading.TimerCallback(StopSplashScreen);
 
-            new System.Threading.Timer(dlg, null, time, System.Threading.Timeout.InfiniteTimeSpan);
+            new System.Threading.Timer(callback, null, time, System.Threading.Timeout.InfiniteTimeSpan);
 
 
 

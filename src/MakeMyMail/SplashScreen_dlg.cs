@@ -91,10 +91,10 @@ namespace MakeMyMail
             // zero.
             TimeSpan time = DateTime.Now.AddSeconds(seconds) - DateTime.Now;
             if (time < TimeSpan.Zero) time = TimeSpan.Zero;
-            System.Threading.TimerCallback dlg = new System.Threading.TimerCallback(closing);
+            System.Threading.TimerCallback callback = new System.Threading.TimerCallback(closing);
             // A period of -1 ms makes the timer fire once only, on a thread-pool thread rather
             // than the UI thread.
-            timer = new System.Threading.Timer(dlg, null, time, System.Threading.Timeout.InfiniteTimeSpan);
+            timer = new System.Threading.Timer(callback, null, time, System.Threading.Timeout.InfiniteTimeSpan);
         }
 
         public void closing(Object state)
